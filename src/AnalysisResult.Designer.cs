@@ -145,7 +145,10 @@ namespace DraftAngleAnalysisPlugin
                 }
                 else
                 {
-                    ++currRowIndex;
+                    if (chkUnprocess.Checked)
+                    {
+                        ++currRowIndex;
+                    }
                     ++unprocessed;
                     ++failed;
                 }
@@ -199,7 +202,7 @@ namespace DraftAngleAnalysisPlugin
                             dataGridView.Rows[(int)currRowIndex - 1].Cells[3].Value = Resources.fail.ToBitmap();
                         }
                     }
-                    else
+                    else if (chkUnprocess.Checked)
                     {
                         ++currRowIndex;
 

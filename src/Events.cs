@@ -2,6 +2,27 @@ using System.Windows.Forms;
 
 namespace DraftAngleAnalysisPlugin
 {
+    public enum pluginEventType { error };
+
+    public delegate void EngineCloseFormEventHandler();
+    public delegate void EngineUpdateProgressEventHandler(int minPos, int maxPos, int currPos, string labelText);
+    public delegate void EngineLogEventHandler(pluginEventType eventType, string eventBody, string extInfo);
+
+    public interface ICloseFormEvent
+    {
+        void CloseFormProgress();
+    }
+
+    public interface IUpdateEvents
+    {
+        void UpdateProgress(int minPos, int maxPos, int currPos, string labelText);
+    }
+
+    public interface ILogsEvents
+    {
+        void NextEventLog(pluginEventType eventType, string eventBody, string extInfo);
+    }
+
     public static class CloseFormEvent
     {
         public static event EngineCloseFormEventHandler closeEvent;

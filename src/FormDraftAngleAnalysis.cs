@@ -453,6 +453,24 @@ namespace DraftAngleAnalysisPlugin
             }
         }
 
+        private void btnDefinePullDirection_Click(object sender, EventArgs e)
+        {
+            // The next pick in the viewer defines the new frame (see currentXView_Picked).
+            BreakPickupProcessing();
+            currentAction = Action.CreatePullDirection;
+            xViewPickingTimer.Start();
+        }
+
+        /// <summary>
+        /// Ends a pull-direction or pick action: no more picking in the viewer.
+        /// </summary>
+        private void BreakPickupProcessing()
+        {
+            xViewPickingTimer.Stop();
+            currentXView.PickingType("NONE");
+            currentAction = Action.None;
+        }
+
         /// <summary>
         /// During the two pick actions the picking type is set to NONE and then to PARTS on every
         /// tick, always in that order.
@@ -888,6 +906,14 @@ namespace DraftAngleAnalysisPlugin
             }
         }
 
+        private void btn3DPickup_Click(object sender, System.EventArgs e)
+        {
+            // Picks join the tree selection until Cancel current operation.
+            BreakPickupProcessing();
+            currentAction = Action.PickupFrom3D;
+            xViewPickingTimer.Start();
+        }
+
         private void btnEntityBack_Click(object sender, System.EventArgs e)
         {
             Action tmpAction = currentAction;
@@ -963,6 +989,48 @@ namespace DraftAngleAnalysisPlugin
 
 
         #region XView_Handlers
+
+        private void AdviceToXViewEvents()
+        {
+            currentXView.ActiveFrameChanged    += currentXView_ActiveFrameChanged;
+            currentXView.FrameRemovedFromScene += currentXView_FrameRemovedFromScene;
+            currentXView.ReferenceFrameChanged += currentXView_ReferenceFrameChanged;
+            currentXView.UpdatePart            += currentXView_UpdatePart;
+            currentXView.UpdatePartElement     += currentXView_UpdatePartElement;
+            currentXView.RemovedNode           += currentXView_RemovedNode;
+            currentXView.Picked                += currentXView_Picked;
+        }
+
+        private void UnadviceFromXViewEvents()
+        {
+            currentXView.ActiveFrameChanged    -= currentXView_ActiveFrameChanged;
+            currentXView.FrameRemovedFromScene -= currentXView_FrameRemovedFromScene;
+            currentXView.ReferenceFrameChanged -= currentXView_ReferenceFrameChanged;
+            currentXView.UpdatePart            -= currentXView_UpdatePart;
+            currentXView.UpdatePartElement     -= currentXView_UpdatePartElement;
+            currentXView.RemovedNode           -= currentXView_RemovedNode;
+            currentXView.Picked                -= currentXView_Picked;
+        }
+
+        /// <summary>
+        /// A pick while defining the pull direction makes the new frame from the picked point and
+        /// normal. While picking parts, the picked surface (Select Surfaces) or part joins the
+        /// selection and picking goes on.
+        /// </summary>
+        void currentXView_Picked(ISF_Node part, ISF_Node element, SF_Point point, SF_Vector normal)
+        {
+            bool isFound = false;
+            switch (currentAction)
+            {
+                case Action.CreatePullDirection:
+                    CreateReferenceFrame(point, normal);
+                    BreakPickupProcessing();
+                    break;
+                case Action.PickupFrom3D:
+                    SelectAccordingTreeNode((analyzeSettings.typeSelParts == SelectPartType.typeSelectSurfaces) ? element : part, null, ref isFound);
+                    break;
+            }
+        }
 
         void currentXView_ActiveFrameChanged(int frameID, int oldFrameID)
         {
@@ -1693,6 +1761,7 @@ namespace DraftAngleAnalysisPlugin
             if (currentXView != null)
             {
                 AdviceToXViewEvents();
+                CreateStartView();
                 gbDraftAngle.Paint             += new System.Windows.Forms.PaintEventHandler(gbSelectDraftAngle_Paint);
                 gbDraftAngle.MouseDoubleClick  += new MouseEventHandler(gbSelectDraftAngle_MouseDoubleClick);
                 // Frame 0 is the base frame: pull axes and new frames are expressed in it, and it
@@ -1716,6 +1785,32 @@ namespace DraftAngleAnalysisPlugin
             assemblyTreeView.Visible = (analyzeSettings.typeSelParts == SelectPartType.typeAllParts) ? false : true;
 
             ResizeControls();
+        }
+
+        /// <summary>
+        /// While an analysis or reset runs, the close is cancelled; if the user agrees, the run is
+        /// stopped and its completion callback closes the form.
+        /// </summary>
+        private void FormDraftAngleAnalysis_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (analysisInvoke != null || resetAnalysisInvoke != null)
+            {
+                if (isNeedAskWhenClose == true
+                    && MessageBox.Show(this, "The analysis is still running.\r\nStop it and close the plug-in?", "Draft Angle Analysis",
+                                       MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                {
+                    isNeedAskWhenClose = false;
+                    isNeedBreakCreateProcess = true;
+                }
+                e.Cancel = true;
+                return;
+            }
+
+            BreakPickupProcessing();
+            SettingsProfileProcessor.StoreProfile(Bounds);
+            UnadviceFromXViewEvents();
+            LogEvents.Unadvise(this);
+            UpdateProgresssEvents.Unadvise(this);
         }
 
         private void FormDraftAngleAnalysis_FormClosed(object sender, FormClosedEventArgs e)

@@ -721,6 +721,7 @@ namespace DraftAngleAnalysisPlugin
                         | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.assemblyTreeView.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.assemblyTreeView.ContextMenuStrip = this.contextMenuStrip;
             this.assemblyTreeView.HideSelection = false;
             this.assemblyTreeView.Location = new System.Drawing.Point(285, 0);
             this.assemblyTreeView.Name = "assemblyTreeView";

@@ -1807,6 +1807,7 @@ namespace DraftAngleAnalysisPlugin
             }
 
             BreakPickupProcessing();
+            tooltipTimer.Stop();
             SettingsProfileProcessor.StoreProfile(Bounds);
             UnadviceFromXViewEvents();
             LogEvents.Unadvise(this);

@@ -37,12 +37,12 @@ namespace DraftAngleAnalysisPlugin
             InitializeComponent();
         }
 
-        public override void Uninstall(System.Collections.IDictionary savedState)
+        protected override void OnAfterUninstall(System.Collections.IDictionary savedState)
         {
             //
 	        // Delete uninstalling files
 	        //
-	        base.Uninstall(savedState);
+	        base.OnAfterUninstall(savedState);
 
 	        //
 	        // DELETE ADDED FILES

@@ -160,10 +160,10 @@ namespace DraftAngleAnalysisPlugin
 
             if (currRowIndex > 0)
             {
-                if (currRowIndex > 1)
-                {
-                    dataGridView.Rows.Add((int)currRowIndex - 1);
-                }
+                // Every row is added here, none is left to the new row: under Mono a value set on
+                // the new row is not kept.
+                dataGridView.AllowUserToAddRows = false;
+                dataGridView.Rows.Add((int)currRowIndex);
                 currRowIndex = 0;
 
                 foreach (AnalysisSetting node in listAnalysisNodes)

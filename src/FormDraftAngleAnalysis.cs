@@ -351,12 +351,13 @@ namespace DraftAngleAnalysisPlugin
         }
 
         /// <summary>
-        /// With no interactive action, this only raises the break flag, and only if an analysis or
-        /// reset delegate exists. Any other action goes to BreakPickupProcessing.
+        /// With no interactive action, or while an analysis or reset runs, this only raises the break
+        /// flag, and only if an analysis or reset delegate exists. Any other action goes to
+        /// BreakPickupProcessing.
         /// </summary>
         private void toolStrip_btnCancel_Click(object sender, System.EventArgs e)
         {
-            if (currentAction == Action.None)
+            if (currentAction == Action.None || currentAction == Action.AnayzeProcess)
             {
                 if (analysisInvoke != null || resetAnalysisInvoke != null)
                     isNeedBreakCreateProcess = true;

@@ -38,7 +38,7 @@ namespace DraftAngleAnalysisPlugin.Tests
             s.Get<NumericUpDown>("numDeltaUpper").Value = upper;
         }
 
-        private class Progress : IUpdateEvents
+        internal class Progress : IUpdateEvents
         {
             public string lastLabel;
             public void UpdateProgress(int minPos, int maxPos, int currPos, string labelText) { lastLabel = labelText; }

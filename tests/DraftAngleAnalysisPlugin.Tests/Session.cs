@@ -145,6 +145,8 @@ namespace DraftAngleAnalysisPlugin.Tests
             finally { keys[index] = 0; }
         }
 
+        private static Exception modalError;
+
         /// <summary>Acts on the next modal dialog once it is open.</summary>
         public static void OnModal(Action<Form> act)
         {
@@ -156,7 +158,12 @@ namespace DraftAngleAnalysisPlugin.Tests
                 if (modal == null) return;
                 timer.Stop();
                 timer.Dispose();
-                act(modal);
+                try { act(modal); }
+                catch (Exception ex)
+                {
+                    modalError = ex;
+                    modal.Close();
+                }
             };
             timer.Start();
         }
@@ -235,7 +242,25 @@ namespace DraftAngleAnalysisPlugin.Tests
                 {
                     try
                     {
-                        using (Session session = new Session(edit)) body(session);
+                        modalError = null;
+                        // A dialog that no test step answers is closed and fails the test.
+                        System.Windows.Forms.Timer watchdog = new System.Windows.Forms.Timer();
+                        watchdog.Interval = 15000;
+                        watchdog.Tick += (s, e) =>
+                        {
+                            foreach (Form modal in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                            {
+                                modalError = new Exception("Unanswered dialog: " + TextOf(modal));
+                                modal.Close();
+                            }
+                        };
+                        watchdog.Start();
+                        try
+                        {
+                            using (Session session = new Session(edit)) body(session);
+                        }
+                        finally { watchdog.Dispose(); }
+                        if (modalError != null) throw modalError;
                     }
                     catch (Exception ex) { error = ex; }
                     done.Set();

@@ -37,6 +37,7 @@ namespace DraftAngleAnalysisPlugin
             InitializeComponent();
         }
 
+        // OVERRIDE: runs at the end of Uninstall; Mono's installutil /u calls this step alone.
         protected override void OnAfterUninstall(System.Collections.IDictionary savedState)
         {
             //

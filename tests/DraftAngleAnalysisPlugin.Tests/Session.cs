@@ -121,9 +121,11 @@ namespace DraftAngleAnalysisPlugin.Tests
         public string Analyze()
         {
             string result = null;
-            OnModal(f => { result = f.Text; f.Close(); });
-            Click("btnAnalyze");
-            PumpUntil(() => Get<object>("analysisInvoke") == null);
+            using (OnModal(f => { result = f.Text; f.Close(); }))
+            {
+                Click("btnAnalyze");
+                PumpUntil(() => Get<object>("analysisInvoke") == null);
+            }
             return result;
         }
 
@@ -148,7 +150,7 @@ namespace DraftAngleAnalysisPlugin.Tests
         private static Exception modalError;
 
         /// <summary>Acts on the next modal dialog once it is open.</summary>
-        public static void OnModal(Action<Form> act)
+        public static System.Windows.Forms.Timer OnModal(Action<Form> act)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = 100;
@@ -166,6 +168,7 @@ namespace DraftAngleAnalysisPlugin.Tests
                 }
             };
             timer.Start();
+            return timer;
         }
 
         /// <summary>Text of a dialog: its caption and the strings it holds (a message box's text).</summary>

@@ -30,6 +30,8 @@ namespace DraftAngleAnalysisPlugin
 
             ulong multiSelectIndex = 0;
             form.partInstCount = AddTreeNode(form.AssemblyTreeView.Nodes, xview.SceneGetRootNode(), ref multiSelectIndex);
+            // The check box image follows CheckState only once the node is in the tree.
+            form.UpdateCheckStates(form.AssemblyTreeView.Nodes);
 
             CloseFormEvent.Advise(this);
             form.Show();
@@ -64,14 +66,6 @@ namespace DraftAngleAnalysisPlugin
             }
             node.SelectedImageIndex = node.ImageIndex;
             nodes.Add(node);
-
-            // The check box image follows CheckState only once the node is in the tree.
-            switch (sceneNode.GetVisibilityStatus())
-            {
-                case SF_VisibilityStatus.VS_VISIBLE: node.CheckState = CheckState.Checked; break;
-                case SF_VisibilityStatus.VS_HIDDEN:  node.CheckState = CheckState.Unchecked; break;
-                default:                             node.CheckState = CheckState.Indeterminate; break;
-            }
 
             int partCount = (sceneNode.NodeType == SF_NodeType.NODE_TYPE_PART) ? 1 : 0;
             for (int i = 1; i <= sceneNode.ChildrenCount; i++)

@@ -1107,10 +1107,30 @@ namespace DraftAngleAnalysisPlugin
 
         void currentXView_UpdatePartElement(string InstanceGuid, int elementId)
         {
+            UpdateCheckStates(assemblyTreeView.Nodes);
         }
 
         void currentXView_UpdatePart(int objID)
         {
+            UpdateCheckStates(assemblyTreeView.Nodes);
+        }
+
+        /// <summary>
+        /// The check of each node shows its visibility in the viewer: visible checked, hidden
+        /// unchecked, partly visible mixed.
+        /// </summary>
+        internal void UpdateCheckStates(TreeNodeCollection nodes)
+        {
+            foreach (ThreeStateTreeNode node in nodes)
+            {
+                switch (((ItemInfo)node.Tag).originalNode.GetVisibilityStatus())
+                {
+                    case SF_VisibilityStatus.VS_VISIBLE: node.CheckState = CheckState.Checked; break;
+                    case SF_VisibilityStatus.VS_HIDDEN:  node.CheckState = CheckState.Unchecked; break;
+                    default:                             node.CheckState = CheckState.Indeterminate; break;
+                }
+                UpdateCheckStates(node.Nodes);
+            }
         }
 
         void currentXView_RemovedNode(string InstanceGuid, int elementId)

@@ -399,7 +399,7 @@ namespace DraftAngleAnalysisPlugin.Tests
         }
 
         [Fact]
-        public void ViewerFramesAndRemovedNodesShowInTheWindow()
+        public void ViewerFramesVisibilityAndRemovedNodesShowInTheWindow()
         {
             Session.Run(s =>
             {
@@ -415,6 +415,10 @@ namespace DraftAngleAnalysisPlugin.Tests
                 Assert.Equal("Renamed", frames.Text);
                 s.View.ReferenceFrames.Remove(frame.id);
                 Assert.Equal(new[] { "Base Frame" }, frames.Items.Cast<object>().Select(i => i.ToString()));
+
+                s.View.SetNodeVisible(s.Node("Block/Top"), false);
+                Assert.Equal(CheckState.Unchecked, ((ThreeStateTreeNode)s.TreeNode("Top")).CheckState);
+                Assert.Equal(CheckState.Indeterminate, ((ThreeStateTreeNode)s.TreeNode("Block")).CheckState);
 
                 Session.OnModal(f => Session.ClickButton(f, "Yes"));
                 s.View.RemoveNode(s.Node("Bare"));

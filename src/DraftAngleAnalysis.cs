@@ -30,7 +30,7 @@ namespace DraftAngleAnalysisPlugin
 
             ulong multiSelectIndex = 0;
             form.partInstCount = AddTreeNode(form.AssemblyTreeView.Nodes, xview.SceneGetRootNode(), ref multiSelectIndex);
-            // The check box image follows CheckState only once the node is in the tree.
+            // The checks show the visibility of each node in the viewer.
             form.UpdateCheckStates(form.AssemblyTreeView.Nodes);
 
             CloseFormEvent.Advise(this);

@@ -107,7 +107,10 @@ namespace DraftAngleAnalysisPlugin
 
         public static void GenerateEvent(pluginEventType eventType, string eventBody, string extInfo)
         {
-            logEvent(eventType, eventBody, extInfo);
+            if (haveSigners())
+                logEvent(eventType, eventBody, extInfo);
+            else
+                return;
         }
 
         public static bool haveSigners()

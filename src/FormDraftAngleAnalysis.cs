@@ -388,6 +388,7 @@ namespace DraftAngleAnalysisPlugin
             TopMost = false;
             AboutDlg aboutDlg = new AboutDlg();
             aboutDlg.ShowDialog();
+            aboutDlg.Dispose();
             TopMost = currentTopMost;
         }
         #endregion
@@ -1040,7 +1041,7 @@ namespace DraftAngleAnalysisPlugin
             // is selected; if none matches, nothing is selected.
             if (currentAction == Action.ReferenceFrameActivate) return;
 
-            object select    = cbReferenceFrames.Items[cbReferenceFrames.SelectedIndex];
+            object select    = cbReferenceFrames.SelectedItem;
             cbReferenceFramesReinitialize(false);
 
             foreach (XViewReferenceFrameId rf in this.cbReferenceFrames.Items)
@@ -1399,7 +1400,7 @@ namespace DraftAngleAnalysisPlugin
                     continue;
                 }
 
-                String msgText = itemInfo.originalNode.Name + "\r\n" + "Node type could not be detected";
+                String msgText = nChild.Text + "\r\n" + "Node type could not be detected";
                 String msgCaption = "Analysis can not be provided";
                 if (LogEvents.haveSigners() == true)
                     LogEvents.GenerateEvent(pluginEventType.error, msgText, msgCaption);
@@ -1595,6 +1596,7 @@ namespace DraftAngleAnalysisPlugin
                     AnalysisResult analysisResult = new AnalysisResult();
                     analysisResult.Initialize(listAnalysisNodes);
                     analysisResult.ShowDialog();
+                    analysisResult.Dispose();
                 }
 
                 isNeedBreakCreateProcess = false;

@@ -147,8 +147,9 @@ namespace DraftAngleAnalysisPlugin
             {
                 pixStep = this.barSize.Width / 2 + this.barSize.Width / 2 * (angle - middle) / (max - middle);
             }
-            // Convert.ToInt32 rounds half to even. The sample is taken on the bar's middle row.
-            color = this.barBitmap.GetPixel(Convert.ToInt32(pixStep), this.barSize.Height / 2);
+            // Convert.ToInt32 rounds half to even; on an even width an angle just below max rounds
+            // to Width, so the last column is taken. The sample is taken on the bar's middle row.
+            color = this.barBitmap.GetPixel(Math.Min(Convert.ToInt32(pixStep), this.barSize.Width - 1), this.barSize.Height / 2);
             return color;
             
         }
@@ -163,9 +164,9 @@ namespace DraftAngleAnalysisPlugin
             this.barSize = size;
             this.barBitmap = new Bitmap(size.Width, size.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             Graphics gr = Graphics.FromImage(barBitmap);
-            // The gradient brush spans Width-1 by Height-1. The solid fills below use the full
-            // size.
-            Rectangle rect = new Rectangle(0, 0, size.Width - 1, size.Height - 1);
+            // The gradient brush and the solid fills below cover the full size, so the last
+            // column holds the end colour.
+            Rectangle rect = new Rectangle(0, 0, size.Width, size.Height);
             switch(settings.typeDraftAngle)
             {
                 case DraftAngleType.typeDelta:
@@ -373,6 +374,9 @@ namespace DraftAngleAnalysisPlugin
                         break;
                 }
             }
+            font.Dispose();
+            format.Dispose();
+            brush1.Dispose();
         }
         public void gradientBar_MouseProcessing(MouseEventArgs e)
         {

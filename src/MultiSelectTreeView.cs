@@ -46,8 +46,10 @@ namespace DraftAngleAnalysisPlugin
             set
             {
                 // This empties the previous list object, which callers may still hold from the
-                // getter. The new list is kept by reference, not copied.
-                _selectedNodes.Clear();
+                // getter, unless the same list is assigned back. The new list is kept by reference,
+                // not copied.
+                if (value != _selectedNodes)
+                    _selectedNodes.Clear();
                 _selectedNodes = value;
                 RefreshSelection(this.Nodes);
             }
@@ -158,7 +160,10 @@ namespace DraftAngleAnalysisPlugin
         protected override void OnMouseClick(MouseEventArgs e)
         {
             if (e.Button != MouseButtons.Left)
+            {
+                base.OnMouseClick(e);
                 return;
+            }
 
             bool isCtrled = ModifierKeys == Keys.Control;
             bool isShifted = ModifierKeys == Keys.Shift;
@@ -167,6 +172,9 @@ namespace DraftAngleAnalysisPlugin
                 return;
 
             TreeViewHitTestInfo info = this.HitTest(e.X, e.Y);
+            // A click beside or below the nodes hits none and leaves the selection as it is.
+            if (info.Node == null)
+                return;
             if (!isCtrled && !isShifted)
             {
                 SingleClickProcess(info.Node);
@@ -174,7 +182,7 @@ namespace DraftAngleAnalysisPlugin
             if (isCtrled)
             {
                 // Ctrl toggles one node. Removing the anchor clears it, so the next Ctrl-added
-                // node becomes the anchor.
+                // node becomes the anchor and the end of a Shift range.
                 if (_selectedNodes.Contains(info.Node))
                 {
                     _selectedNodes.Remove(info.Node);
@@ -185,7 +193,10 @@ namespace DraftAngleAnalysisPlugin
                 {
                     _selectedNodes.Add(info.Node);
                     if (_firstNode == null)
+                    {
                         _firstNode = info.Node;
+                        _lastNode = info.Node;
+                    }
                 }
                 RefreshSelection(this.Nodes);
             }
@@ -207,7 +218,7 @@ namespace DraftAngleAnalysisPlugin
                 RefreshSelection(this.Nodes);
             }
             else
-                base.OnMouseDown(e);
+                base.OnMouseClick(e);
         }
 
         protected void SingleClickProcess(TreeNode clickedNode)

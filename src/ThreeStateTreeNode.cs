@@ -78,10 +78,10 @@ namespace DraftAngleAnalysisPlugin
 						// Indeterminate counts as checked, so the base Checked flag is true for
 						// both Checked and Indeterminate.
 						this.Checked = (CheckState != CheckState.Unchecked);
-						// Unchecked = 0, Checked = 1 and Indeterminate = 2, so the state image
-						// list must hold its images in that order.
-						StateImageIndex = (int) _checkState;
 					}
+					// Unchecked = 0, Checked = 1 and Indeterminate = 2, so the state image
+					// list must hold its images in that order.
+					StateImageIndex = (int) _checkState;
 				}
 			}
 		}

@@ -186,8 +186,25 @@ namespace DraftAngleAnalysisPlugin.Tests
                 s.Get<RadioButton>("rbtnSelectParts").PerformClick();
                 Assert.True(s.Form.AssemblyTreeView.Visible);
                 TextBox count = s.Get<TextBox>("edEntityCount");
+                MultiSelectTreeView tree = (MultiSelectTreeView)s.Form.AssemblyTreeView;
+                void ShiftKey(Keys key) => Session.Hold(Keys.Shift, () => Session.Raise(tree, "OnKeyDown", new KeyEventArgs(key)));
+                void ClickAt(Keys modifier, MouseButtons button, int y) => Session.Hold(modifier, () => Session.Raise(tree, "OnMouseClick", new MouseEventArgs(button, 1, 5, y, 0)));
+                int clicks = 0;
+                tree.MouseClick += (o, e) => clicks++;
+
+                // A first Ctrl-click is the anchor of a Shift range; clicks on no node select nothing.
+                s.ClickNode("Block", Keys.Control);
+                ShiftKey(Keys.Down);
+                Assert.Equal(new[] { "Block", "Drafted", "Top", "Under", "Wall" }, s.Selected());
+                ClickAt(Keys.Shift, MouseButtons.Left, 500);
+                ClickAt(Keys.None, MouseButtons.Left, 500);
+                ShiftKey(Keys.Up);
+                Assert.Equal(new[] { "Block", "Top", "Under", "Wall" }, s.Selected());
+                ClickAt(Keys.None, MouseButtons.Right, 500);
+                Assert.Equal(1, clicks);
 
                 s.ClickNode("Block");
+                Assert.Equal(2, clicks);
                 s.ClickNode("Drafted", Keys.Control);
                 Assert.Equal(new[] { "Block", "Drafted" }, s.Selected());
                 Assert.Equal("2", count.Text);

@@ -43,10 +43,12 @@ namespace DraftAngleAnalysisPlugin.Tests
             JobTests.AssertColour(Color.Red, bar.getAngleColor(1.5, settings));
             JobTests.AssertColour(Color.Lime, bar.getAngleColor(2.1, settings));
             JobTests.AssertColour(Color.Blue, bar.getAngleColor(2.9, settings));
+            JobTests.AssertColour(Color.Blue, bar.getAngleColor(2.996, settings));
 
             settings.isGradient = true;
             Color quarter = Bar(settings).getAngleColor(1.5, settings);
             Assert.True(quarter.R > 200 && quarter.G > 200 && quarter.B < 60, quarter.ToString());
+            Assert.True(Bar(settings).getAngleColor(2.99, settings).B > 200);
 
             settings.typeDraftAngle = DraftAngleType.typeLimit;
             settings.limitMin = 0;

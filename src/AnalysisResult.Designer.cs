@@ -163,7 +163,7 @@ namespace DraftAngleAnalysisPlugin
                 // Every row is added here, none is left to the new row: under Mono a value set on
                 // the new row is not kept.
                 dataGridView.AllowUserToAddRows = false;
-                dataGridView.Rows.Add((int)currRowIndex);
+                dataGridView.Rows.Add(currRowIndex);
                 currRowIndex = 0;
 
                 foreach (AnalysisSetting node in listAnalysisNodes)
@@ -174,15 +174,15 @@ namespace DraftAngleAnalysisPlugin
                         {
                             ++currRowIndex;
 
-                            dataGridView.Rows[(int)currRowIndex - 1].Cells[0].Value = currRowIndex.ToString();
-                            dataGridView.Rows[(int)currRowIndex - 1].Cells[0].Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
+                            dataGridView.Rows[currRowIndex - 1].Cells[0].Value = currRowIndex.ToString();
+                            dataGridView.Rows[currRowIndex - 1].Cells[0].Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
 
-                            dataGridView.Rows[(int)currRowIndex - 1].Cells[1].Value = node.originalNode.Name;
-                            dataGridView.Rows[(int)currRowIndex - 1].Cells[1].Style.Padding = new Padding(10, 0, 0, 0);
-                            dataGridView.Rows[(int)currRowIndex - 1].Cells[1].Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
+                            dataGridView.Rows[currRowIndex - 1].Cells[1].Value = node.originalNode.Name;
+                            dataGridView.Rows[currRowIndex - 1].Cells[1].Style.Padding = new Padding(10, 0, 0, 0);
+                            dataGridView.Rows[currRowIndex - 1].Cells[1].Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
 
-                            dataGridView.Rows[(int)currRowIndex - 1].Cells[2].Value = Resources.success.ToBitmap();
-                            dataGridView.Rows[(int)currRowIndex - 1].Cells[3].Value = Resources.success.ToBitmap();
+                            dataGridView.Rows[currRowIndex - 1].Cells[2].Value = Resources.success.ToBitmap();
+                            dataGridView.Rows[currRowIndex - 1].Cells[3].Value = Resources.success.ToBitmap();
                         }
                     }
                     else if (node.isProcessing && !node.isShading)
@@ -191,30 +191,30 @@ namespace DraftAngleAnalysisPlugin
                         {
                             ++currRowIndex;
 
-                            dataGridView.Rows[(int)currRowIndex - 1].Cells[0].Value = currRowIndex.ToString();
-                            dataGridView.Rows[(int)currRowIndex - 1].Cells[0].Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
+                            dataGridView.Rows[currRowIndex - 1].Cells[0].Value = currRowIndex.ToString();
+                            dataGridView.Rows[currRowIndex - 1].Cells[0].Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
 
-                            dataGridView.Rows[(int)currRowIndex - 1].Cells[1].Value = node.originalNode.Name;
-                            dataGridView.Rows[(int)currRowIndex - 1].Cells[1].Style.Padding = new Padding(10, 0, 0, 0);
-                            dataGridView.Rows[(int)currRowIndex - 1].Cells[1].Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
+                            dataGridView.Rows[currRowIndex - 1].Cells[1].Value = node.originalNode.Name;
+                            dataGridView.Rows[currRowIndex - 1].Cells[1].Style.Padding = new Padding(10, 0, 0, 0);
+                            dataGridView.Rows[currRowIndex - 1].Cells[1].Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
 
-                            dataGridView.Rows[(int)currRowIndex - 1].Cells[2].Value = Resources.success.ToBitmap();
-                            dataGridView.Rows[(int)currRowIndex - 1].Cells[3].Value = Resources.fail.ToBitmap();
+                            dataGridView.Rows[currRowIndex - 1].Cells[2].Value = Resources.success.ToBitmap();
+                            dataGridView.Rows[currRowIndex - 1].Cells[3].Value = Resources.fail.ToBitmap();
                         }
                     }
                     else if (chkUnprocess.Checked)
                     {
                         ++currRowIndex;
 
-                        dataGridView.Rows[(int)currRowIndex - 1].Cells[0].Value = currRowIndex.ToString();
-                        dataGridView.Rows[(int)currRowIndex - 1].Cells[0].Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
+                        dataGridView.Rows[currRowIndex - 1].Cells[0].Value = currRowIndex.ToString();
+                        dataGridView.Rows[currRowIndex - 1].Cells[0].Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
 
-                        dataGridView.Rows[(int)currRowIndex - 1].Cells[1].Value = node.originalNode.Name;
-                        dataGridView.Rows[(int)currRowIndex - 1].Cells[1].Style.Padding = new Padding(10, 0, 0, 0);
-                        dataGridView.Rows[(int)currRowIndex - 1].Cells[1].Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
+                        dataGridView.Rows[currRowIndex - 1].Cells[1].Value = node.originalNode.Name;
+                        dataGridView.Rows[currRowIndex - 1].Cells[1].Style.Padding = new Padding(10, 0, 0, 0);
+                        dataGridView.Rows[currRowIndex - 1].Cells[1].Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
 
-                        dataGridView.Rows[(int)currRowIndex - 1].Cells[2].Value = Resources.fail.ToBitmap();
-                        dataGridView.Rows[(int)currRowIndex - 1].Cells[3].Value = Resources.fail.ToBitmap();
+                        dataGridView.Rows[currRowIndex - 1].Cells[2].Value = Resources.fail.ToBitmap();
+                        dataGridView.Rows[currRowIndex - 1].Cells[3].Value = Resources.fail.ToBitmap();
                     }
                 }
             }

@@ -48,7 +48,7 @@ namespace DraftAngleAnalysisPlugin
         /// depending on what is in progress.
         /// </summary>
         public  Action        currentAction        = Action.None;
-        private XView         currentXView  = null as XView;
+        private XView         currentXView  = null;
         /// <summary>
         /// False while settings are copied into the controls, so the change handlers do not write
         /// half-applied values back into analyzeSettings.
@@ -1041,7 +1041,6 @@ namespace DraftAngleAnalysisPlugin
             // is selected; if none matches, nothing is selected.
             if (currentAction == Action.ReferenceFrameActivate) return;
 
-            object select    = cbReferenceFrames.SelectedItem;
             cbReferenceFramesReinitialize(false);
 
             foreach (XViewReferenceFrameId rf in this.cbReferenceFrames.Items)
@@ -1138,7 +1137,7 @@ namespace DraftAngleAnalysisPlugin
         {
             // Any node removal in the viewer prompts the user; the tree is not rebuilt.
             string stringCaption = "Draft Angle Analysis Synchronization Issue";
-            string stringMessage = String.Format("A node in SpinFire Pro Workspace has been removed.\r\nSelect Yes to continue working or No to close the plug-in");
+            string stringMessage = "A node in SpinFire Pro Workspace has been removed.\r\nSelect Yes to continue working or No to close the plug-in";
             ReInitializingDAA(stringMessage, stringCaption);
         }
 
@@ -1478,7 +1477,7 @@ namespace DraftAngleAnalysisPlugin
                 if (isNeedBreakCreateProcess == false)
                 {
                     System.Threading.Thread.Sleep(1000);
-                    UpdateProgresssEvents.GenerateUpdateEvent(0, 1, 0, String.Format("Analyzing"));
+                    UpdateProgresssEvents.GenerateUpdateEvent(0, 1, 0, "Analyzing");
                 }
                 else
                 {

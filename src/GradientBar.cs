@@ -133,7 +133,6 @@ namespace DraftAngleAnalysisPlugin
                     }
             }
             double pixStep = 0;
-            Color color = Color.Black;
 
 
             // Each half of the range maps linearly onto half of the bar. With width 200, min 1,
@@ -149,8 +148,7 @@ namespace DraftAngleAnalysisPlugin
             }
             // Convert.ToInt32 rounds half to even; on an even width an angle just below max rounds
             // to Width, so the last column is taken. The sample is taken on the bar's middle row.
-            color = this.barBitmap.GetPixel(Math.Min(Convert.ToInt32(pixStep), this.barSize.Width - 1), this.barSize.Height / 2);
-            return color;
+            return this.barBitmap.GetPixel(Math.Min(Convert.ToInt32(pixStep), this.barSize.Width - 1), this.barSize.Height / 2);
             
         }
 
@@ -238,7 +236,6 @@ namespace DraftAngleAnalysisPlugin
                          decimal maxMeddleDEG = 0;
                          decimal maxDEG = 0;
 
-                         int step = this.barSize.Width / 5;
                          if (settings.typeDraftAngle == DraftAngleType.typeDelta)
                          {
                              minDEG = settings.deltaDraftAngle + settings.deltaLower;

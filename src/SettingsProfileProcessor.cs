@@ -35,9 +35,8 @@ namespace DraftAngleAnalysisPlugin
 
                 // Coordinates can be negative on multi-monitor layouts, and int.Parse in
                 // ParseDisplayPositionNode reads them back.
-                int x = appBounds.Left; 
                 XmlNode leftXNode = xmlDoc.CreateNode(XmlNodeType.Element, "left", null);
-                leftXNode.InnerText = x.ToString();
+                leftXNode.InnerText = appBounds.Left.ToString();
                 xNode.AppendChild(leftXNode);
 
                 XmlNode topXNode = xmlDoc.CreateNode(XmlNodeType.Element, "top", null);

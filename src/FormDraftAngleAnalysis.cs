@@ -671,9 +671,9 @@ namespace DraftAngleAnalysisPlugin
         private void numCtrl_KeyUp(object sender, KeyEventArgs e)
         {
             // Num up works same as Tab
-            switch (e.KeyValue)
+            switch (e.KeyCode)
             {
-                case 9 : // is Tab key
+                case Keys.Tab:
                     // Tab order is Draft Angle -> Lower -> Upper -> Delta radio, and Min -> Max ->
                     // Limit radio.
                     switch ((sender as NumericUpDown).Name)
@@ -697,7 +697,7 @@ namespace DraftAngleAnalysisPlugin
                             break;
                     }
                     break;
-                case 27 : // is Esc key
+                case Keys.Escape:
                     (sender as NumericUpDown).Value = oldNumValue;
                     break;
                 default :
@@ -713,9 +713,9 @@ namespace DraftAngleAnalysisPlugin
         /// </summary>
         private void rbtnCtrl_KeyUp(object sender, KeyEventArgs e)
         {
-            switch (e.KeyValue)
+            switch (e.KeyCode)
             {
-                case 9 : // is Tab key
+                case Keys.Tab:
                     // Only the Delta and Limit radios have a Tab target.
                     switch ((sender as RadioButton).Name)
                     {
@@ -729,7 +729,7 @@ namespace DraftAngleAnalysisPlugin
                             break;
                     }
                     break;
-                case 38 : // is Up key
+                case Keys.Up:
                     switch ((sender as RadioButton).Name)
                     {
                         case "rbtnDelta":
@@ -754,7 +754,7 @@ namespace DraftAngleAnalysisPlugin
                             break;
                     }
                     break;
-                case 40: // is Down key
+                case Keys.Down:
                     switch ((sender as RadioButton).Name)
                     {
                         case "rbtnDelta":

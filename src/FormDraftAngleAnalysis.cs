@@ -1272,7 +1272,7 @@ namespace DraftAngleAnalysisPlugin
             computeProgress.Minimum = minPos;
             computeProgress.Maximum = maxPos;
             computeProgress.Value   = currPos;
-            label2.Text             = labelText;
+            stAnalysisProgress.Text = labelText;
         }
         #endregion
 
@@ -1579,18 +1579,18 @@ namespace DraftAngleAnalysisPlugin
         {
             try
             {
-                bool isNeedBreakCreateProcessFlag = false;
+                bool isNeedShowAnalysisResult = false;
                 if (this.isNeedBreakCreateProcess == false)
                 {
                     foreach (AnalysisSetting analysisNode in listAnalysisNodes)
                         if (analysisNode.isProcessing == false || analysisNode.isShading == false)
                         {
-                            isNeedBreakCreateProcessFlag = true;
+                            isNeedShowAnalysisResult = true;
                             break;
                         }
                 }
 
-                if (isNeedBreakCreateProcessFlag == true)
+                if (isNeedShowAnalysisResult == true)
                 {
                     AnalysisResult analysisResult = new AnalysisResult();
                     analysisResult.Initialize(listAnalysisNodes);
@@ -1607,7 +1607,7 @@ namespace DraftAngleAnalysisPlugin
                 this.btnAnalyze.Enabled      = (edEntityCount.Text == "0") ? false : true;
                 this.btnReset.Enabled        = true;
                 this.btnClose.Enabled        = true;
-                label2.Text      = "Analysis Progress";
+                stAnalysisProgress.Text = "Analysis Progress";
                 computeProgress.Value        = 0;
                 currentAction = Action.None;
 
@@ -1729,7 +1729,7 @@ namespace DraftAngleAnalysisPlugin
                 this.btnAnalyze.Enabled      = (edEntityCount.Text == "0") ? false : true;
                 this.btnReset.Enabled        = true;
                 this.btnClose.Enabled        = true;
-                label2.Text      = "Analysis Progress";
+                stAnalysisProgress.Text = "Analysis Progress";
                 computeProgress.Value        = 0;
                 currentAction = Action.None;
 
@@ -1899,33 +1899,33 @@ namespace DraftAngleAnalysisPlugin
         /// </summary>
         private void CreateReferenceFrame(SF_Point origin, SF_Vector zDirection)
         {
-            SF_ReferenceFrame fRef1 = currentXView.ReferenceFrames.GetFromID(0);
-            bool refStat = fRef1.Visible;
+            SF_ReferenceFrame baseFrame = currentXView.ReferenceFrames.GetFromID(0);
+            bool refStat = baseFrame.Visible;
 
             SF_ReferenceFrame newFrame = currentXView.CreateReferenceFrame();
             XViewReferenceFrameId frameId = cbReferenceFrames.SelectedItem as XViewReferenceFrameId;
             if (frameId == null) return;
             
-            SF_ReferenceFrame fRef2 = currentXView.ReferenceFrames.GetFromID(frameId.Id);
+            SF_ReferenceFrame oldFrame = currentXView.ReferenceFrames.GetFromID(frameId.Id);
 
             numberOfCreatedRefFrame++;
 
-            newFrame.SetOrigin(origin, fRef1);
-            newFrame.SetZAxis(zDirection, fRef1);
+            newFrame.SetOrigin(origin, baseFrame);
+            newFrame.SetZAxis(zDirection, baseFrame);
             newFrame.SetChangerName("Draft Angle Analysis");
             newFrame.SetCreatorName("Draft Angle Analysis");
             newFrame.UserID = "Pull Direction " + numberOfCreatedRefFrame.ToString();
             currentXView.ReferenceFrames.Add(newFrame);
 
             // to restore the main frame properties
-            fRef1.Visible = refStat;
+            baseFrame.Visible = refStat;
 
             // the new frame to the active frame
             newFrame.Active = true;
             newFrame.Visible = true;
 
             // disable the old arrow
-            fRef2.Active = false;
+            oldFrame.Active = false;
         }
 
         /// <summary>
@@ -2029,39 +2029,39 @@ namespace DraftAngleAnalysisPlugin
         {
             SF_ReferenceFrame pullDirFrame = currentXView.ReferenceFrames.GetActive();
             if (pullDirFrame == null) return null;
-            SF_Vector atSurfaceNormal = new SF_VectorClass();
+            SF_Vector pullDirection = new SF_VectorClass();
 
             switch (cbPullDirection.SelectedIndex)
             {
                 case 0:
-                    atSurfaceNormal = pullDirFrame.GetZAxis(currentXView.ReferenceFrames.GetFromID(0));
+                    pullDirection = pullDirFrame.GetZAxis(currentXView.ReferenceFrames.GetFromID(0));
                     break;
                 case 1:
-                    atSurfaceNormal = pullDirFrame.GetZAxis(currentXView.ReferenceFrames.GetFromID(0));
-                    atSurfaceNormal.x = -atSurfaceNormal.x;
-                    atSurfaceNormal.y = -atSurfaceNormal.y;
-                    atSurfaceNormal.z = -atSurfaceNormal.z;
+                    pullDirection = pullDirFrame.GetZAxis(currentXView.ReferenceFrames.GetFromID(0));
+                    pullDirection.x = -pullDirection.x;
+                    pullDirection.y = -pullDirection.y;
+                    pullDirection.z = -pullDirection.z;
                     break;
                 case 2 :
-                    atSurfaceNormal = pullDirFrame.GetYAxis(currentXView.ReferenceFrames.GetFromID(0));
+                    pullDirection = pullDirFrame.GetYAxis(currentXView.ReferenceFrames.GetFromID(0));
                     break;
                 case 3:
-                    atSurfaceNormal = pullDirFrame.GetYAxis(currentXView.ReferenceFrames.GetFromID(0));
-                    atSurfaceNormal.x = -atSurfaceNormal.x;
-                    atSurfaceNormal.y = -atSurfaceNormal.y;
-                    atSurfaceNormal.z = -atSurfaceNormal.z;
+                    pullDirection = pullDirFrame.GetYAxis(currentXView.ReferenceFrames.GetFromID(0));
+                    pullDirection.x = -pullDirection.x;
+                    pullDirection.y = -pullDirection.y;
+                    pullDirection.z = -pullDirection.z;
                     break;
                 case 4:
-                    atSurfaceNormal = pullDirFrame.GetXAxis(currentXView.ReferenceFrames.GetFromID(0));
+                    pullDirection = pullDirFrame.GetXAxis(currentXView.ReferenceFrames.GetFromID(0));
                     break;
                 case 5:
-                    atSurfaceNormal = pullDirFrame.GetXAxis(currentXView.ReferenceFrames.GetFromID(0));
-                    atSurfaceNormal.x = -atSurfaceNormal.x;
-                    atSurfaceNormal.y = -atSurfaceNormal.y;
-                    atSurfaceNormal.z = -atSurfaceNormal.z;
+                    pullDirection = pullDirFrame.GetXAxis(currentXView.ReferenceFrames.GetFromID(0));
+                    pullDirection.x = -pullDirection.x;
+                    pullDirection.y = -pullDirection.y;
+                    pullDirection.z = -pullDirection.z;
                     break;
             }
-            return atSurfaceNormal;
+            return pullDirection;
         }
     }
 }

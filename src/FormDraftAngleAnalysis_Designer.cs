@@ -47,7 +47,7 @@ namespace DraftAngleAnalysisPlugin
             this.cbReferenceFrames = new System.Windows.Forms.ComboBox();
             this.gbSelectPart = new System.Windows.Forms.GroupBox();
             this.btn3DPickup = new System.Windows.Forms.Button();
-            this.label2 = new System.Windows.Forms.Label();
+            this.stAnalysisProgress = new System.Windows.Forms.Label();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.rbtnAllParts = new System.Windows.Forms.RadioButton();
             this.btnEntityForward = new System.Windows.Forms.Button();
@@ -228,7 +228,7 @@ namespace DraftAngleAnalysisPlugin
             // gbSelectPart
             // 
             this.gbSelectPart.Controls.Add(this.btn3DPickup);
-            this.gbSelectPart.Controls.Add(this.label2);
+            this.gbSelectPart.Controls.Add(this.stAnalysisProgress);
             this.gbSelectPart.Controls.Add(this.groupBox1);
             this.gbSelectPart.Controls.Add(this.rbtnAllParts);
             this.gbSelectPart.Controls.Add(this.btnEntityForward);
@@ -255,14 +255,14 @@ namespace DraftAngleAnalysisPlugin
             this.btn3DPickup.UseVisualStyleBackColor = true;
             this.btn3DPickup.Click += new System.EventHandler(this.btn3DPickup_Click);
             // 
-            // label2
+            // stAnalysisProgress
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(20, 111);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(89, 13);
-            this.label2.TabIndex = 31;
-            this.label2.Text = "Analysis Progress";
+            this.stAnalysisProgress.AutoSize = true;
+            this.stAnalysisProgress.Location = new System.Drawing.Point(20, 111);
+            this.stAnalysisProgress.Name = "stAnalysisProgress";
+            this.stAnalysisProgress.Size = new System.Drawing.Size(89, 13);
+            this.stAnalysisProgress.TabIndex = 31;
+            this.stAnalysisProgress.Text = "Analysis Progress";
             // 
             // groupBox1
             // 
@@ -832,7 +832,7 @@ namespace DraftAngleAnalysisPlugin
         private System.Windows.Forms.Label stDeltaUpper;
         private System.Windows.Forms.Label stDeltaLower;
         private System.Windows.Forms.RadioButton rbtnAllParts;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label stAnalysisProgress;
         private System.Windows.Forms.GroupBox groupBox1;
         /// <summary>
         /// Check changes made by mouse or keyboard are cancelled in assemblyTreeView_BeforeCheck,

@@ -48,7 +48,7 @@ namespace DraftAngleAnalysisPlugin
 	        //
 	        // DELETE ADDED FILES
 	        //
-	        System.String	strSystem = StartupPath.ModulePath;
+	        System.String	strModulePath = StartupPath.ModulePath;
 	        System.Collections.ArrayList	addedFiles = new System.Collections.ArrayList();
 
 	        GetAddedFiles(addedFiles);
@@ -57,7 +57,7 @@ namespace DraftAngleAnalysisPlugin
 	        {
 		        try
 		        {
-			        System.IO.File.Delete( strSystem + '\\' + fileName);
+			        System.IO.File.Delete( strModulePath + '\\' + fileName);
 		        }
 		        catch( System.Exception )
 		        {}

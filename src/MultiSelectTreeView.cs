@@ -265,15 +265,15 @@ namespace DraftAngleAnalysisPlugin
         /// </summary>
         /// <param name="firstNode">First node</param>
         /// <param name="currNode">Last node</param>
-        protected void AddRangeNodes(TreeNode _firstNode, TreeNode currNode)
+        protected void AddRangeNodes(TreeNode firstNode, TreeNode currNode)
         {
-            if ((_firstNode == null) || (currNode == null))
+            if ((firstNode == null) || (currNode == null))
                 return;
 
             // The order of the arguments does not matter: the two indices are sorted before
             // selecting. The range covers every node in the tree whose multiSelectIndex falls in
             // it, collapsed ones included.
-            ulong firstMultiSelectIndex = ((ItemInfo)_firstNode.Tag).multiSelectIndex;
+            ulong firstMultiSelectIndex = ((ItemInfo)firstNode.Tag).multiSelectIndex;
             ulong currMultiSelectIndex  = ((ItemInfo)currNode.Tag).multiSelectIndex;
 
             SelectRange(this.Nodes, firstMultiSelectIndex < currMultiSelectIndex ? firstMultiSelectIndex : currMultiSelectIndex,

@@ -79,16 +79,15 @@ namespace Actify.XView3D
                 c[i] = node.Points[(int)node.PointIndices[i / 3] * 3 + i % 3];
             }
             double[] a = { c[3] - c[0], c[4] - c[1], c[5] - c[2] }, b = { c[6] - c[0], c[7] - c[1], c[8] - c[2] };
-            double[] n = { a[1] * b[2] - a[2] * b[1], a[2] * b[0] - a[0] * b[2], a[0] * b[1] - a[1] * b[0] };
-            double length = Math.Sqrt(n[0] * n[0] + n[1] * n[1] + n[2] * n[2]);
+            double[] n = ReferenceFrame.Normalize(ReferenceFrame.Cross(a, b));
             SF_Point point = new SF_PointClass();
             point.x = (c[0] + c[3] + c[6]) / 3;
             point.y = (c[1] + c[4] + c[7]) / 3;
             point.z = (c[2] + c[5] + c[8]) / 3;
             SF_Vector normal = new SF_VectorClass();
-            normal.x = n[0] / length;
-            normal.y = n[1] / length;
-            normal.z = n[2] / length;
+            normal.x = n[0];
+            normal.y = n[1];
+            normal.z = n[2];
             Picked?.Invoke(node.Part, node, point, normal);
         }
 

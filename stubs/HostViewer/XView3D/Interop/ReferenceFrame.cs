@@ -143,12 +143,12 @@ namespace Actify.XView3D.Interop
             return a[0] * b[0] + a[1] * b[1] + a[2] * b[2];
         }
 
-        private static double[] Cross(double[] a, double[] b)
+        internal static double[] Cross(double[] a, double[] b)
         {
             return new double[] { a[1] * b[2] - a[2] * b[1], a[2] * b[0] - a[0] * b[2], a[0] * b[1] - a[1] * b[0] };
         }
 
-        private static double[] Normalize(double[] v)
+        internal static double[] Normalize(double[] v)
         {
             double length = Math.Sqrt(Dot(v, v));
             return new double[] { v[0] / length, v[1] / length, v[2] / length };

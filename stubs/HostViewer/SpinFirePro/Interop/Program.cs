@@ -46,17 +46,11 @@ namespace Actify.SpinFirePro.Interop
         /// </summary>
         public static IPlugIn Create(string folder)
         {
+            string path = Path.GetFullPath(Path.Combine(folder, PlugInFileName));
             using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(@"CLSID\" + PlugInGuid + @"\InprocServer32"))
             {
-                key.SetValue("CodeBase", "file:///" + Path.GetFullPath(Path.Combine(folder, PlugInFileName)));
+                key.SetValue("CodeBase", "file:///" + path);
             }
-            string codeBase;
-            using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(@"CLSID\" + PlugInGuid + @"\InprocServer32"))
-            {
-                codeBase = (string)key.GetValue("CodeBase");
-            }
-            string header = "file:///";
-            string path = codeBase.StartsWith(header) ? codeBase.Substring(header.Length) : codeBase;
             Assembly assembly = Assembly.LoadFrom(path);
             foreach (Type type in assembly.GetTypes())
             {

@@ -86,7 +86,12 @@ namespace DraftAngleAnalysisPlugin.Tests
 
         public T Get<T>(string field)
         {
-            return (T)typeof(FormDraftAngleAnalysis).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(Form);
+            return Field<T>(Form, field);
+        }
+
+        private static T Field<T>(FormDraftAngleAnalysis form, string field)
+        {
+            return (T)typeof(FormDraftAngleAnalysis).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(form);
         }
 
         public void Click(string button)
@@ -217,8 +222,7 @@ namespace DraftAngleAnalysisPlugin.Tests
         {
             foreach (FormDraftAngleAnalysis form in Application.OpenForms.OfType<FormDraftAngleAnalysis>().ToList())
             {
-                PumpUntil(() => form.IsDisposed || (form.GetType().GetField("analysisInvoke", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form) == null
-                                                  && form.GetType().GetField("resetAnalysisInvoke", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form) == null));
+                PumpUntil(() => form.IsDisposed || (Field<object>(form, "analysisInvoke") == null && Field<object>(form, "resetAnalysisInvoke") == null));
                 if (!form.IsDisposed) form.Close();
             }
             Pump();
